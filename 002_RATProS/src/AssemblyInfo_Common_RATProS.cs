@@ -1,0 +1,3 @@
+using System.Reflection;
+
+[assembly: AssemblyVersion("7.0.47.1")]

@@ -1,0 +1,17 @@
+using Zalvazo.RATPro;
+
+namespace RATProS
+{
+    internal interface IProfileSetting
+    {
+        void ApplyLocalizationStrings();
+    }
+
+    /// <summary>
+    /// A profile setting tied to one supported sensor, identified by SensorId.
+    /// </summary>
+    internal interface ISensorProfile : IProfileSetting
+    {
+        RatProInterface.SupportedSensors SensorId { get; }
+    }
+}

@@ -1,0 +1,37 @@
+namespace RATProS.ViewModels
+{
+using Zalvazo.RATPro;
+using Zalvazo.WPF_ControlLib.Commands;
+using Zalvazo.WPF_ControlLib.MVVM;
+
+
+public class SettingsViewModel : ViewModelBase
+{
+    private ProfileSettingsViewModel s_profileSettingsVm;
+    private CommonSettingsViewModel s_commonSettingsVm;
+
+    public SettingsViewModel() : this(new ProfileSettingsViewModel(), new CommonSettingsViewModel())
+    {
+    }
+
+    public SettingsViewModel(ProfileSettingsViewModel profileSettings, CommonSettingsViewModel commonSettings)
+    {
+    }
+
+    /// <summary>
+    /// Each setter passes its own property name to Set as a string. Keep that string matching the
+    /// property name when renaming.
+    /// </summary>
+    public ProfileSettingsViewModel ProfileSettingsViewModel
+    {
+        get { return s_profileSettingsVm; }
+        set { Set("ProfileSettingsViewModel", ref s_profileSettingsVm, value); }
+    }
+    public CommonSettingsViewModel CommonSettingsViewModel
+    {
+        get { return s_commonSettingsVm; }
+        set { Set("CommonSettingsViewModel", ref s_commonSettingsVm, value); }
+    }
+
+}
+}
