@@ -86,6 +86,7 @@ namespace Zalvazo.ProfileControl.StoredProfiles
         public void SetActionBlock(ActionBlock actionBlock)
         {
             m_blocks[actionBlock.BlockId] = actionBlock;
+            InvalidateHash();
         }
 
         /// <summary>
@@ -108,6 +109,8 @@ namespace Zalvazo.ProfileControl.StoredProfiles
 
             foreach (Action unpairedDown in queuedDownActions)
                 m_blocks[ActionBlock.Type.Cancel].Add(new Action(unpairedDown.EndPoint, unpairedDown.Page, unpairedDown.Usage, 0, 0));
+
+            InvalidateHash();
         }
 
         /// <summary>

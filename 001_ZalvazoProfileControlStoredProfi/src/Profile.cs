@@ -41,6 +41,7 @@ namespace Zalvazo.ProfileControl.StoredProfiles
 
             for (int sectionId = 0; sectionId < m_programmableSections.Length; sectionId++)
                 m_programmableSections[sectionId] = new ProgrammableSection();
+            InvalidateHash();
         }
                 
         /// <summary>
@@ -174,6 +175,7 @@ namespace Zalvazo.ProfileControl.StoredProfiles
             if(IsCommandPresent(command.Id))
                 throw new InvalidOperationException("Command id already present");
             m_commands.Add(command);
+            InvalidateHash();
         }
 
         /// <summary>
@@ -194,7 +196,10 @@ namespace Zalvazo.ProfileControl.StoredProfiles
                 }
             }
             if (command != null)
+            {
                 m_commands.Remove(command);
+                InvalidateHash();
+            }
         }
 
         /// <summary>
@@ -203,6 +208,7 @@ namespace Zalvazo.ProfileControl.StoredProfiles
         public void ClearCommands()
         {
             m_commands.Clear();
+            InvalidateHash();
         }
 
         public void SetProgrammableSectionFlag(int id, ProgrammableSection.Flags flags)

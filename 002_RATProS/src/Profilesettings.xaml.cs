@@ -2,12 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using Zalvazo.Interfaces;
 using Zalvazo.CustomArgs;
 using Zalvazo.ProfileEvents;
 using Zalvazo.Branding.Mainstream;
 using Zalvazo.RATPro;
-using Zalvazo.Common;
+using RATProS.Components;
 
 namespace RATProS
 {
@@ -76,6 +75,8 @@ namespace RATProS
         public void ApplyLocalizationStrings()
         {
 			w_pixart_PMW3310.ApplyLocalizationStrings();
+			w_reset.Content = Pr0fileEditorForms.Localize.Reset.ToUpper();
+			w_apply.Content = Pr0fileEditorForms.Localize.Apply.ToUpper();
         }
 
         /// <summary>

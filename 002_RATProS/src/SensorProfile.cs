@@ -5,6 +5,8 @@ namespace RATProS
     internal interface IProfileSetting
     {
         void ApplyLocalizationStrings();
+
+        void LoadFromSettings();
     }
 
     /// <summary>

@@ -50,7 +50,7 @@ namespace RATProS
             set { SetFeatureAssignment(value, FeatureMapping.Id.DPIDown); }
         }
 
-        protected FeatureMapping FeatureMap { get; private set; }
+        internal FeatureMapping FeatureMap { get; private set; }
 
         #endregion
 

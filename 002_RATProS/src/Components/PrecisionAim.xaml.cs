@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using System.Xml;
-using Controller;
+using RATProS.Controller;
 using Pr0fileEditorForms;
 using Zalvazo.Devices;
 using Zalvazo.Devices.Sensors;

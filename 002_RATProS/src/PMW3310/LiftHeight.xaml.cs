@@ -28,7 +28,7 @@ namespace RATProS.PMW3310
             // Stays disabled until a profile device with a PMW3310 sensor is reported.
             IsEnabled = false;
 
-            m_sensorSettings = (SensorSettings)RatProSInterface.Instance.GetSensorSettings(RatProInterface.SupportedSensors.PMW3310);
+            m_sensorSettings = (SensorSettings)RatProSInterface.Instance.GetSensorSettings(RatProInterface.SupportedSensors.PIXART_PMW3310);
         }
 
         public override void OnApplyTemplate()
@@ -252,7 +252,7 @@ namespace RATProS.PMW3310
             IsEnabled = false;
 
             if (RatProSInterface.Instance.ProfileDevice == null) return;
-            if (RatProSInterface.Instance.Sensor != RatProInterface.SupportedSensors.PMW3310) return;
+            if (RatProSInterface.Instance.Sensor != RatProInterface.SupportedSensors.PIXART_PMW3310) return;
 
             IsEnabled = true;
 

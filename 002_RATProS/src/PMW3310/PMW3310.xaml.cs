@@ -14,7 +14,7 @@ using RATProS.Controller;
 
 namespace RATProS.PMW3310
 {
-    public partial class Settings : UserControl, IProfileSettingsPage
+    public partial class Settings : UserControl, ISensorProfile
     {
         private List<IProfileSetting> m_settingList = new List<IProfileSetting>();
 
@@ -60,7 +60,7 @@ namespace RATProS.PMW3310
 
         public RatProInterface.SupportedSensors SensorId
         {
-            get { return RatProInterface.SupportedSensors.Pmw3310; }
+            get { return RatProInterface.SupportedSensors.PIXART_PMW3310; }
         }
 
         public override string ToString()
@@ -72,7 +72,7 @@ namespace RATProS.PMW3310
         {
             foreach (var setting in m_settingList)
             {
-                (setting as Zalvazo.RATPro.ISetting).ApplyLocalizationStrings();
+                setting.ApplyLocalizationStrings();
             }
             w_dpiTab.Header = Pr0fileEditorForms.Localize.MouseResponseDpi.ToUpper();
             w_dpiSwitchTab.Header = Pr0fileEditorForms.Localize.DpiSwitch.ToUpper();
@@ -82,6 +82,15 @@ namespace RATProS.PMW3310
             w_resetProfile.Content = Pr0fileEditorForms.Localize.ResetProfile.ToUpper();
             w_apply.Content = Pr0fileEditorForms.Localize.Apply.ToUpper();
             w_factoryDefaults.Content = Pr0fileEditorForms.Localize.ResetToFactoryDefaults.ToUpper();
+        }
+
+        /// <summary>
+        /// Loads every registered setting control from the sensor settings again.
+        /// </summary>
+        public void LoadFromSettings()
+        {
+            foreach (var setting in m_settingList)
+                setting.LoadFromSettings();
         }
 
         void Initialize(SensorSettings settings)

@@ -20,7 +20,7 @@ namespace RATProS.PMW3310
             IsEnabled = false;
 
             // Settings
-            m_sensorSettings = (SensorSettings)RatProSInterface.Instance.GetSensorSettings(RatProInterface.SupportedSensors.PMW3310);
+            m_sensorSettings = (SensorSettings)RatProSInterface.Instance.GetSensorSettings(RatProInterface.SupportedSensors.PIXART_PMW3310);
             // Keeps the slider in step when the rotation value is changed through the shared
             // settings.
             m_sensorSettings.RotaxUpdated += Event_SensorSettings_RotaxUpdated;

@@ -5,6 +5,9 @@ using Zalvazo.WPF_ControlLib.MVVM;
 
 namespace RATProS.ViewModels {
 	public class CommonSettingsViewModel : ViewModelBase {
+		readonly ProfiledDeviceHardwareService m_hardwareService;
+		SensorSettings m_sensorSettings;
+
 		/// <summary>
 		/// The default constructor supplies a new hardware service.
 		/// </summary>
@@ -14,6 +17,8 @@ namespace RATProS.ViewModels {
 
 		public CommonSettingsViewModel(
 			ProfiledDeviceHardwareService hardwareService) {
+			m_hardwareService = hardwareService;
+
 			// -- commands -- //
 			ResetMouseCommand = new DelegateCommand((a) => Command_ResetMouse(),
 				null);
@@ -38,13 +43,28 @@ namespace RATProS.ViewModels {
 		public DelegateCommand WindowsSettingsCommand { get; private set; }
 
 		public void Initialize() {
-			SensorSettings ratProSensor = (SensorSettings)(RatProSInterface.Instance.GetSensorSettings());
+			m_sensorSettings = (SensorSettings)(RatProSInterface.Instance.GetSensorSettings());
 		}
 
 		public void Uninitialize() {
 		}
 
+		/// <summary>
+		/// Puts Rotax back to 0 and lift-off detection back to automatic on the connected mouse,
+		/// keeping its height; the settings' events refresh both pages. Without a mouse it does
+		/// nothing.
+		/// </summary>
 		void Command_ResetMouse() {
+			var device = m_hardwareService.Device;
+			if (device == null) {
+				return;
+			}
+
+			double liftHeight;
+			bool isCalibrated;
+			m_sensorSettings.GetLiftHeight(device, out liftHeight, out isCalibrated);
+			m_sensorSettings.SetLiftHeight(device, liftHeight, false);
+			m_sensorSettings.SetRotaxValue(device, 0);
 		}
 	}
 }

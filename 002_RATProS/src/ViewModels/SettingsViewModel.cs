@@ -1,7 +1,6 @@
 namespace RATProS.ViewModels
 {
 using Zalvazo.RATPro;
-using Zalvazo.WPF_ControlLib.Commands;
 using Zalvazo.WPF_ControlLib.MVVM;
 
 
@@ -16,6 +15,8 @@ public class SettingsViewModel : ViewModelBase
 
     public SettingsViewModel(ProfileSettingsViewModel profileSettings, CommonSettingsViewModel commonSettings)
     {
+        ProfileSettingsViewModel = profileSettings;
+        CommonSettingsViewModel = commonSettings;
     }
 
     /// <summary>
