@@ -147,6 +147,7 @@ namespace Tests
             Assert.Equal(empty, profile.Hash);
 
             profile.AddCommand(command);
+            Assert.Equal(withCommand, profile.Hash);
             profile.ClearCommands();
             Assert.Equal(empty, profile.Hash);
         }
