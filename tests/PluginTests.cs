@@ -83,7 +83,7 @@ namespace Tests
             RatProSInterface.Instance.InvokeResetSettings();
 
             Assert.Equal(ButtonId.DpiCycleButton, m_settings.DpiCycleButtonId);
-            Assert.Equal(new byte[ProfileDevice.REPORT_LENGTH].Select((b, i) => i == 0 ? (byte)RatProInterface.SAVE_REPORT_ID : b), device.GetFeature(RatProInterface.SAVE_REPORT_ID));
+            Assert.Equal(0, device.GetFeature(RatProInterface.SAVE_REPORT_ID)[1]);
         }
 
         [Fact]

@@ -18,7 +18,6 @@ namespace RATProS.Example
             Application application = new Application();
             SettingsPage page = new SettingsPage();
             Window window = new Window { Title = "Mouse settings", Width = 800, Height = 600, Content = page };
-            window.Show();
 
             page.Initialize();
             page.ApplyLocalization();

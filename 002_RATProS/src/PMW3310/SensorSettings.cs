@@ -28,7 +28,7 @@ namespace RATProS.PMW3310
         /// </summary>
         public const int LIFT_HEIGHT_MULTIPLIER = 10;
 
-        public static readonly DpiValue[] DefaultDpiValues = { new DpiValue(400), new DpiValue(800), new DpiValue(1600) };
+        public static readonly DpiValue[] DefaultDpiValues = new DpiValue[DPI_MODES] { new DpiValue(400), new DpiValue(800), new DpiValue(1600) };
 
         public static readonly DpiValue DefaultPrecisionAim = new DpiValue(200);
 
