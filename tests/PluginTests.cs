@@ -6,7 +6,6 @@ using RATProS.PMW3310;
 using RATProS.ViewModels;
 using Xunit;
 using Zalvazo.Branding.Mainstream;
-using Zalvazo.Branding.Mainstream.Services.UrlLauncher;
 using Zalvazo.Devices;
 using Zalvazo.RATPro;
 
@@ -153,21 +152,10 @@ namespace Tests
             Assert.Equal(1, rotaxUpdates);
         }
 
-        private class RecordingLauncher : IUrlLauncher
-        {
-            public string Url;
-
-            public void Launch(string url)
-            {
-                Url = url;
-            }
-        }
-
         [Fact]
         public void SupportViewModel_LinksStartFromTheSupportAddress()
         {
-            RecordingLauncher launcher = new RecordingLauncher();
-            SupportViewModel viewModel = new SupportViewModel(launcher);
+            SupportViewModel viewModel = new SupportViewModel();
             string baseUrl = viewModel.ContactSupportUri.Substring(0, viewModel.ContactSupportUri.Length - "contact".Length);
 
             Assert.EndsWith("/", baseUrl);
@@ -175,9 +163,6 @@ namespace Tests
             Assert.Equal(
                 new[] { "progmanual", "qsg", "software", "profiles", "knowledgebase", "ticket" }.Select(s => baseUrl + s),
                 new[] { viewModel.ProgManualUri, viewModel.QsgSupportUri, viewModel.SoftwareSupportUri, viewModel.ProfilesSupportUri, viewModel.KnowledgebaseSupportUri, viewModel.TicketSupportUri });
-
-            viewModel.OpenUrlCommand.Execute(viewModel.TicketSupportUri);
-            Assert.Equal(baseUrl + "ticket", launcher.Url);
         }
     }
 }

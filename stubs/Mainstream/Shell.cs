@@ -206,13 +206,15 @@ namespace Zalvazo.Helpers
             if (element == null)
                 return null;
             T found = element as T;
+            if (found != null)
+                return found;
             foreach (object child in LogicalTreeHelper.GetChildren(element))
             {
-                if (found != null)
-                    break;
                 found = FindInterface<T>(child as UIElement);
+                if (found != null)
+                    return found;
             }
-            return found;
+            return null;
         }
     }
 }
