@@ -112,9 +112,10 @@ namespace Zalvazo.ProfileControl.StoredProfiles
                 if (m_commands == null)
                     return 0;
 
-                // Adds the id bytes into m_hash, then ANDs in each command's hash in list order.
+                // Sums the id bytes from zero, then ANDs in each command's hash in list order.
                 // The first null command ends the loop.
                 byte[] bytes = Id.ToByteArray();
+                m_hash = 0;
                 foreach (byte idByte in bytes)
                     m_hash += idByte;
 

@@ -83,6 +83,7 @@ namespace RATProS
         {
             bool result = false;
             FeatureMap.Serialize(xmlDoc, parent);
+            result = true;
             return result;
         }
 

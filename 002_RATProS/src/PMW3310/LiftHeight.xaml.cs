@@ -44,8 +44,6 @@ namespace RATProS.PMW3310
             w_liftHeight.Slider.MaximumText = 1.ToString() + " mm";
             w_liftHeight.Slider.TickFrequency = 0.1;
             w_liftHeight.DistanceMultiplier = 10;
-
-            m_sensorSettings.LiftHeightUpdated += Event_SensorSettings_LiftHeightUpdated;
         }
 
         public void Initialize()
@@ -53,6 +51,7 @@ namespace RATProS.PMW3310
             EventsInstance.Events.LanguageChanged.Register(Event_LanguagedChanged);
             RatProSInterface.Instance.ProfileDeviceUpdated += Event_ProfileDeviceUpdated;
             w_liftHeight.ModeChange += Event_LiftHeight_ModeChange;
+            m_sensorSettings.LiftHeightUpdated += Event_SensorSettings_LiftHeightUpdated;
         }
 
         public void Uninitialize()
@@ -60,6 +59,7 @@ namespace RATProS.PMW3310
             EventsInstance.Events.LanguageChanged.Unregister(Event_LanguagedChanged);
             RatProSInterface.Instance.ProfileDeviceUpdated -= Event_ProfileDeviceUpdated;
             w_liftHeight.ModeChange -= Event_LiftHeight_ModeChange;
+            m_sensorSettings.LiftHeightUpdated -= Event_SensorSettings_LiftHeightUpdated;
         }
 
         #endregion

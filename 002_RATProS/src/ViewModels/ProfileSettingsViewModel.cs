@@ -83,7 +83,8 @@ namespace RATProS.ViewModels
                          WindowStartupLocation = WindowStartupLocation.CenterOwner
                        };
       m_messageBox.OkClick += ( sender, args ) => RatProSInterface.Instance.ResetToFactoryDefaults();
-      m_messageBox.CancelClick += ( sender, args ) => m_messageBox.Close();
+      Zalvazo.Branding.Mainstream.MessageBox messageBox = m_messageBox;
+      m_messageBox.CancelClick += ( sender, args ) => messageBox.Close();
 
       m_messageBox.Show();
     }
