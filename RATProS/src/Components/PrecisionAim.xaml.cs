@@ -17,8 +17,8 @@ namespace RATProS.Components {
 		#region Public Properties
 
 		public ButtonId ButtonId {
-			get { return w_butttonSelection.ButtonId; }
-			set { w_butttonSelection.ButtonId = value; }
+			get { return w_buttonSelection.ButtonId; }
+			set { w_buttonSelection.ButtonId = value; }
 		}
 
 		[System.ComponentModel.Category("PrecsionAim")]
@@ -55,16 +55,16 @@ namespace RATProS.Components {
 		/// this control and reassigning the same instance leaves one handler.
 		/// </summary>
 		public FeatureMapping FeatureMapReference {
-			get { return s_featureMapping; }
+			get { return m_featureMapping; }
 			set {
-				if (s_featureMapping != null) {
-					s_featureMapping.ReloadMappingData -= Event_ReloadMappingData;
+				if (m_featureMapping != null) {
+					m_featureMapping.ReloadMappingData -= Event_ReloadMappingData;
 				}
 
-				s_featureMapping = value;
+				m_featureMapping = value;
 
-				if (s_featureMapping != null) {
-					s_featureMapping.ReloadMappingData += Event_ReloadMappingData;
+				if (m_featureMapping != null) {
+					m_featureMapping.ReloadMappingData += Event_ReloadMappingData;
 				}
 			}
 		}
@@ -72,7 +72,7 @@ namespace RATProS.Components {
 		public void ApplyLocalizationStrings() {
 			w_description.Text = Localize.PrecisionAimDpi_Description;
 			w_reset.Content = Localize.ResetToDefaults.ToUpper();
-			w_butttonSelection.ApplyLocalizationStrings();
+			w_buttonSelection.ApplyLocalizationStrings();
 
 		}
 
@@ -136,12 +136,12 @@ namespace RATProS.Components {
 		#region Component Event Handlers
 
 		void Event_ButtonSelect_SelectionChanged(object sender, SelectionChangedEventArgs e) {
-			if (w_butttonSelection.Image != null) {
-				w_butttonSelection.SetImage(w_selectedButtonImage);
+			if (w_buttonSelection.Image != null) {
+				w_buttonSelection.SetImage(w_selectedButtonImage);
 			}
 
 			// If the unselected option is passed on, set the controls (DPI and reset) to disabled state
-			if (w_butttonSelection.ButtonId == ButtonId.UnSelected) {
+			if (w_buttonSelection.ButtonId == ButtonId.UnSelected) {
 				w_precisionAim.IsEnabled = false;
 				w_reset.IsEnabled = false;
 			}
@@ -150,7 +150,7 @@ namespace RATProS.Components {
 				w_reset.IsEnabled = true;
 			}
 
-			FeatureMapReference.SetFeatureAssignment((byte)w_butttonSelection.ButtonId, FeatureMapping.Id.PrecisionAim);
+			FeatureMapReference.SetFeatureAssignment((byte)w_buttonSelection.ButtonId, FeatureMapping.Id.PrecisionAim);
 		}
 
 		#endregion
@@ -161,7 +161,7 @@ namespace RATProS.Components {
 			byte buttonId;
 			FeatureMapReference.GetFeatureAssignment(FeatureMapping.Id.PrecisionAim,
 				out buttonId);
-			w_butttonSelection.ButtonId = (ButtonId)buttonId;
+			w_buttonSelection.ButtonId = (ButtonId)buttonId;
 		}
 
 		/// <summary>
@@ -176,6 +176,6 @@ namespace RATProS.Components {
 		}
 		#endregion
 
-		FeatureMapping s_featureMapping;
+		FeatureMapping m_featureMapping;
 	}
 }

@@ -48,7 +48,7 @@ namespace RATProS.PMW3310
 
         public void Initialize()
         {
-            EventsInstance.Events.LanguageChanged.Register(Event_LanguagedChanged);
+            EventsInstance.Events.LanguageChanged.Register(Event_LanguageChanged);
             RatProSInterface.Instance.ProfileDeviceUpdated += Event_ProfileDeviceUpdated;
             w_liftHeight.ModeChange += Event_LiftHeight_ModeChange;
             m_sensorSettings.LiftHeightUpdated += Event_SensorSettings_LiftHeightUpdated;
@@ -56,7 +56,7 @@ namespace RATProS.PMW3310
 
         public void Uninitialize()
         {
-            EventsInstance.Events.LanguageChanged.Unregister(Event_LanguagedChanged);
+            EventsInstance.Events.LanguageChanged.Unregister(Event_LanguageChanged);
             RatProSInterface.Instance.ProfileDeviceUpdated -= Event_ProfileDeviceUpdated;
             w_liftHeight.ModeChange -= Event_LiftHeight_ModeChange;
             m_sensorSettings.LiftHeightUpdated -= Event_SensorSettings_LiftHeightUpdated;
@@ -259,7 +259,7 @@ namespace RATProS.PMW3310
             LoadUiValues();
         }
 
-        private void Event_LanguagedChanged(NoArgs args)
+        private void Event_LanguageChanged(NoArgs args)
         {
             ApplyLocalizationStrings();
         }

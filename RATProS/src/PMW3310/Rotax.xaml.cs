@@ -41,13 +41,13 @@ namespace RATProS.PMW3310
 
         public void Initialize()
         {
-            EventsInstance.Events.LanguageChanged.Register(Event_LanguagedChanged);
+            EventsInstance.Events.LanguageChanged.Register(Event_LanguageChanged);
             RatProSInterface.Instance.ProfileDeviceUpdated += Event_ProfileDeviceUpdated;
         }
 
         public void Uninitialize()
         {
-            EventsInstance.Events.LanguageChanged.Unregister(Event_LanguagedChanged);
+            EventsInstance.Events.LanguageChanged.Unregister(Event_LanguageChanged);
             RatProSInterface.Instance.ProfileDeviceUpdated -= Event_ProfileDeviceUpdated;
         }
 
@@ -125,7 +125,7 @@ namespace RATProS.PMW3310
             LoadUiValues();
         }
 
-        private void Event_LanguagedChanged(NoArgs args)
+        private void Event_LanguageChanged(NoArgs args)
         {
             ApplyLocalizationStrings();
         }

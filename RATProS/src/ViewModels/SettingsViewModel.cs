@@ -6,8 +6,8 @@ using Zalvazo.WPF_ControlLib.MVVM;
 
 public class SettingsViewModel : ViewModelBase
 {
-    private ProfileSettingsViewModel s_profileSettingsVm;
-    private CommonSettingsViewModel s_commonSettingsVm;
+    private ProfileSettingsViewModel m_profileSettingsVm;
+    private CommonSettingsViewModel m_commonSettingsVm;
 
     public SettingsViewModel() : this(new ProfileSettingsViewModel(), new CommonSettingsViewModel())
     {
@@ -25,13 +25,13 @@ public class SettingsViewModel : ViewModelBase
     /// </summary>
     public ProfileSettingsViewModel ProfileSettingsViewModel
     {
-        get { return s_profileSettingsVm; }
-        set { Set("ProfileSettingsViewModel", ref s_profileSettingsVm, value); }
+        get { return m_profileSettingsVm; }
+        set { Set("ProfileSettingsViewModel", ref m_profileSettingsVm, value); }
     }
     public CommonSettingsViewModel CommonSettingsViewModel
     {
-        get { return s_commonSettingsVm; }
-        set { Set("CommonSettingsViewModel", ref s_commonSettingsVm, value); }
+        get { return m_commonSettingsVm; }
+        set { Set("CommonSettingsViewModel", ref m_commonSettingsVm, value); }
     }
 
 }

@@ -97,14 +97,14 @@ namespace RATProS
         public void Initialize()
         {
             // attach signal handlers
-            EventsInstance.Events.LanguageChanged.Register(Event_LanguagedChanged);
+            EventsInstance.Events.LanguageChanged.Register(Event_LanguageChanged);
          
         }
 
         public void Uninitialize()
         {
             // detach signal handlers
-            EventsInstance.Events.LanguageChanged.Unregister(Event_LanguagedChanged);
+            EventsInstance.Events.LanguageChanged.Unregister(Event_LanguageChanged);
         }
 
         /// <summary>
@@ -154,7 +154,7 @@ namespace RATProS
         /// <summary>
         /// Callback for LanguageChanged Events
         /// </summary>
-        private void Event_LanguagedChanged(NoArgs _args)
+        private void Event_LanguageChanged(NoArgs _args)
         {
             this.ApplyLocalizationStrings();
         }
