@@ -81,16 +81,13 @@ namespace RATProS
 
         public virtual bool Serialize(XmlDocument xmlDoc, XmlNode parent)
         {
-            bool result = false;
             FeatureMap.Serialize(xmlDoc, parent);
-            result = true;
-            return result;
+            return true;
         }
 
         public virtual bool Deserialize(XmlNode parent)
         {
-            bool result = false;
-            result = FeatureMap.Deserialize(parent["FeatureMapping"]);
+            bool result = FeatureMap.Deserialize(parent["FeatureMapping"]);
             // Buttons missing from the loaded XML are added back with 0, so the map again covers
             // every button.
             AddMissingFeatureMapData();

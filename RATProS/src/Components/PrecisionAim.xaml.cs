@@ -102,9 +102,8 @@ namespace RATProS.Components {
 		public List<byte[]> SetFeaturePackets() {
 			List<byte[]> featureAssignments = new List<byte[]>();
 
-			byte[] s;
-			s = new byte[6];
-			s[0] = 15;
+			byte[] packet = new byte[6];
+			packet[0] = 15;
 
 			// A zero sensor step falls back to the control's DpiStep. It is stored back, so later
 			// calls reuse it.
@@ -112,9 +111,9 @@ namespace RATProS.Components {
 				SensorDpiStep = (int)DpiStep;
 			}
 
-			SettingReference.Value.Serialize(ref s, 1, SensorDpiStep);
+			SettingReference.Value.Serialize(ref packet, 1, SensorDpiStep);
 
-			featureAssignments.Add(s);
+			featureAssignments.Add(packet);
 
 			return featureAssignments;
 

@@ -43,7 +43,7 @@ namespace RATProS.PMW3310
             w_liftHeight.Slider.MinimumText = 0.ToString() + " mm";
             w_liftHeight.Slider.MaximumText = 1.ToString() + " mm";
             w_liftHeight.Slider.TickFrequency = 0.1;
-            w_liftHeight.DistanceMultiplier = 10;
+            w_liftHeight.DistanceMultiplier = SensorSettings.LIFT_HEIGHT_MULTIPLIER;
         }
 
         public void Initialize()
@@ -130,7 +130,7 @@ namespace RATProS.PMW3310
         /// </summary>
         private Pmw3310Sensor.LiftDetectionStatus GetStatus()
         {
-            byte[] data = Device.GetFeature((byte)207);
+            byte[] data = Device.GetFeature(207);
 
             m_settings.LiftDetectionValue = data[1];
 

@@ -35,8 +35,8 @@ namespace RATProS.PMW3310
                 // and are not registered.
                 if (iface != null)
                 {
-                    m_settingList.Add(iface as IProfileSetting);
-                    settings.AddProfileSetting(iface as IProfileSetting);
+                    m_settingList.Add(iface);
+                    settings.AddProfileSetting(iface);
                 }
             }
 

@@ -43,7 +43,7 @@ namespace RATProS.ViewModels {
 		public DelegateCommand WindowsSettingsCommand { get; private set; }
 
 		public void Initialize() {
-			m_sensorSettings = (SensorSettings)(RatProSInterface.Instance.GetSensorSettings());
+			m_sensorSettings = (SensorSettings)RatProSInterface.Instance.GetSensorSettings();
 		}
 
 		public void Uninitialize() {
