@@ -147,11 +147,11 @@ namespace Zalvazo.ProfileControl.StoredProfiles
         /// </summary>
         private static uint MakeActionId(Action action)
         {
-            int actionHash = 0;
-            actionHash += action.Page << 24;
-            actionHash += (int)action.Usage << 8;
-            actionHash += (byte)action.EndPoint;
-            return (uint)actionHash;
+            int actionId = 0;
+            actionId += action.Page << 24;
+            actionId += (int)action.Usage << 8;
+            actionId += (byte)action.EndPoint;
+            return (uint)actionId;
         }
 
         private ulong RecalculateHash()
